@@ -1,0 +1,6 @@
+namespace Ixdalin.Licensing.LicenseManager
+{
+   public class DelegateCommand : DelegateCommand<object>
+    {
+    }
+}

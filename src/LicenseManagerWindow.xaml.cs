@@ -1,0 +1,25 @@
+using System.ComponentModel;
+using System.Windows;
+using Bis.Core;
+using Ixdalin.Licensing.Server;
+using Ixdalin.Licensing.Server.DataAccess;
+using Ixdalin.Licensing.LicenseManager.Models;
+using Ixdalin.Licensing.LicenseManager.Properties;
+using Ixdalin.Licensing.FeatureSupport;
+using System.Runtime.CompilerServices;
+using System.Security.RightsManagement;
+
+namespace Ixdalin.Licensing.LicenseManager
+{
+    /// <summary>
+    /// Interaction logic for LicenseManagerWindow.xaml
+    /// </summary>
+    public partial class LicenseManagerWindow : Window
+    {
+        public LicenseManagerWindow()
+        {
+            InitializeComponent();
+            BisLogger.Instance.WriteNormal(Properties.Resources.LicenseTracingMsg);
+        }
+    }
+}
