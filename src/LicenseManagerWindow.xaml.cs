@@ -2,10 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using Bis.Core;
 using Ixdalin.Licensing.Server;
-using Ixdalin.Licensing.Server.DataAccess;
-using Ixdalin.Licensing.LicenseManager.Models;
 using Ixdalin.Licensing.LicenseManager.Properties;
-using Ixdalin.Licensing.FeatureSupport;
 using System.Runtime.CompilerServices;
 using System.Security.RightsManagement;
 

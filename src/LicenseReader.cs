@@ -2,13 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Ixdalin.Licensing.Server;
-using Ixdalin.Licensing.Server.DataAccess;
-using Ixdalin.Licensing.LicenseManager.Models;
 using Ixdalin.Licensing.LicenseManager.Properties;
 using Ixdalin.Licensing.LicenseManager;
-using IxdalinST.DataCom;
-using IxdalinST.DataCom.Server;
-using Ixdalin.Licensing.FeatureSupport;
 using Bis.Core;
 using System.Runtime.CompilerServices;
 

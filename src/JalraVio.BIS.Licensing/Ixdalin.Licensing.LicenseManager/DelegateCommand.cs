@@ -1,6 +1,11 @@
+using System;
+
 namespace Ixdalin.Licensing.LicenseManager
 {
    public class DelegateCommand : DelegateCommand<object>
     {
+        public DelegateCommand(Action execute) : base(parameter => execute())
+        {
+        }
     }
 }

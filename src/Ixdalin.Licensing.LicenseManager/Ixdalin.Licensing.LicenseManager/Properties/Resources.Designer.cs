@@ -71,6 +71,12 @@ namespace Ixdalin.Licensing.LicenseManager.Properties {
             }
         }
         
+        public static string BackupfailureErrorMsg {
+            get {
+                return ResourceManager.GetString("BackupfailureErrorMsg", resourceCulture);
+            }
+        }
+        
         public static string BundleInfoFilter {
             get {
                 return ResourceManager.GetString("BundleInfoFilter", resourceCulture);
@@ -206,6 +212,12 @@ namespace Ixdalin.Licensing.LicenseManager.Properties {
         public static string LicenseNotFoundMsgBoxTitle {
             get {
                 return ResourceManager.GetString("LicenseNotFoundMsgBoxTitle", resourceCulture);
+            }
+        }
+        
+        public static string LicenseTracingMsg {
+            get {
+                return ResourceManager.GetString("LicenseTracingMsg", resourceCulture);
             }
         }
         

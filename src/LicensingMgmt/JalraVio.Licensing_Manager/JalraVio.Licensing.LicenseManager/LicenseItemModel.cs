@@ -1,9 +1,22 @@
 using System;
+using Ixdalin.Licensing.Server;
 
 namespace Ixdalin.Licensing.LicenseManager
 {
     public class LicenseItemModel : NotificationObject
     {
+        public LicenseItemModel()
+        {
+        }
+
+        public LicenseItemModel(LicenseStatus status)
+        {
+            LicenseId = status.ID;
+            LicenseName = status.name;
+            Type = (LicenseType)status.type;
+            ExpiryDate = status.expiryDate;
+        }
+
         private bool licenseActivated;
         public bool LicenseActivated
         {

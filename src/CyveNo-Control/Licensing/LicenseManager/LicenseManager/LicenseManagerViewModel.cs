@@ -18,6 +18,21 @@ namespace Ixdalin.Licensing.LicenseManager
     /// </summary>
     public class LicenseManagerViewModel : NotificationObject
     {
+        #region Constructor
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="LicenseManagerViewModel"/> class with the application settings and loads the licenses.
+        /// </summary>
+        public LicenseManagerViewModel()
+        {
+            RepositoryPath = Settings.Default.RepositoryPath;
+            ApplicationTag = Settings.Default.ApplicationTag;
+            LicenseSourceSubDir = Settings.Default.LicenseSourceSubDir;
+            LoadLicenses();
+        }
+
+        #endregion
+
         #region Private Methods
 
         /// <summary>
