@@ -38,7 +38,7 @@ namespace Ixdalin.Licensing.LicenseManager
             }
             catch (Exception ex)
             {
-                BisLogger.Instance.WriteError("LicenseManagerViewModel::LoadLicenses throw exception with message: {0}", new object[] { ex.Message });
+                BisLogger.Instance.WriteError("LicenseManagerViewModel::LoadLicenses throw exception with message: {0}", ex.Message);
             }
         }
 
@@ -265,7 +265,7 @@ namespace Ixdalin.Licensing.LicenseManager
             }
             catch (Exception ex)
             {
-                BisLogger.Instance.WriteError("LicenseManagerViewModel::OnActivate() error while activating licences:{0}", new object[] { ex.Message });
+                BisLogger.Instance.WriteError("LicenseManagerViewModel::OnActivate() error while activating licences:{0}", ex.Message);
                 var ShowMessage = string.Format(Resources.ActivationMsgError, ex.Message);
                 MessageBox.Show(ShowMessage, Resources.ActivationMsgBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -306,7 +306,7 @@ namespace Ixdalin.Licensing.LicenseManager
             }
             catch (Exception ex)
             {
-                BisLogger.Instance.WriteError("LicenseManagerViewModel::OnImportBundleInfo() get error on ImportBundleInfo:{0}", new object[] { ex.Message });
+                BisLogger.Instance.WriteError("LicenseManagerViewModel::OnImportBundleInfo() get error on ImportBundleInfo:{0}", ex.Message);
                 var ShowMessage = string.Format(Resources.ImportBundleInfoMsgError, ex.Message);
                 MessageBox.Show(ShowMessage, Resources.ImportBundleInfoMsgBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error);
             }
@@ -402,7 +402,7 @@ namespace Ixdalin.Licensing.LicenseManager
             {
                 var errorMsg = String.Format(Resources.LicenseAddingError, LicFile, ex.Message);
                 MessageBox.Show(errorMsg, Resources.LicenseAddingErrorMsgBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error);
-                BisLogger.Instance.WriteError("LicenseManagerViewModel::OnImportLicense get error: {0}", new object[] { ex.Message });
+                BisLogger.Instance.WriteError("LicenseManagerViewModel::OnImportLicense get error: {0}", ex.Message);
             }
         }
 
