@@ -1,10 +1,5 @@
-using System.ComponentModel;
 using System.Windows;
 using Bis.Core;
-using Ixdalin.Licensing.Server;
-using Ixdalin.Licensing.LicenseManager.Properties;
-using System.Runtime.CompilerServices;
-using System.Security.RightsManagement;
 
 namespace Ixdalin.Licensing.LicenseManager
 {

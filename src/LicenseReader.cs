@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 using Ixdalin.Licensing.Server;
 using Ixdalin.Licensing.LicenseManager.Properties;
-using Ixdalin.Licensing.LicenseManager;
 using Bis.Core;
 using System.Runtime.CompilerServices;
 
