@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -153,7 +152,7 @@ namespace Ixdalin.Licensing.LicenseManager
 
         #endregion
 
-        #region #region Command: CloseCommand
+        #region Command: CloseCommand
 
         /// <summary>
         /// Gets the close command.
@@ -403,8 +402,7 @@ namespace Ixdalin.Licensing.LicenseManager
                         ImportFeatureManager.Instance.Import(license);
 
                         // Calling license service update to load new inserted license
-                        var test = SupportedFeatureService.Instance;
-                        test.LoadLicenseFiles();
+                        SupportedFeatureService.Instance.LoadLicenseFiles();
 
                         // Reset data grids with new licence infos.
                         LoadLicenses();
